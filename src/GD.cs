@@ -192,7 +192,7 @@ public class GD : MonoBehaviour {
         // Before Load sets mInited, the language is recomputed from the system language on every
         // call. After that the cached value is returned.
         if (!mInited) {
-            mLanguage = Application.systemLanguage == SystemLanguage.Chinese ? Language.LANGUAGE_KOREAN : Language.LANGUAGE_ENGLISH;
+            mLanguage = Application.systemLanguage == SystemLanguage.Chinese ? Language.LANGUAGE_CHINESE : Language.LANGUAGE_ENGLISH;
         }
         
         return mLanguage;

@@ -1,0 +1,6 @@
+public enum CAMERA_STATE
+{
+	CAMS_CENTER,
+	CAMS_LEFT,
+	CAMS_RIGHT
+}

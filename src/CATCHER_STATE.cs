@@ -1,0 +1,9 @@
+public enum CATCHER_STATE
+{
+	CS_NONE,
+	CS_MOVE,
+	CS_DOWN,
+	CS_CATCH,
+	CS_UP,
+	CS_FALL
+}

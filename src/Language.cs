@@ -1,0 +1,6 @@
+public enum Language
+{
+	LANGUAGE_ENGLISH,
+	LANGUAGE_KOREAN,
+	LANGUAGE_CHINESE
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the local position from from to to.
+/// </summary>
+public class Tween_Position : Object_Tweener
+{
+	public Vector3 from;
+	public Vector3 to;
+
+	protected override void Sample(float factor)
+	{
+		transform.localPosition = Vector3.Lerp(from, to, factor);
+	}
+}
