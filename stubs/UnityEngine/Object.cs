@@ -64,7 +64,7 @@ namespace UnityEngine
 			clone.transform.rotation = rotation;
 			foreach (var pair in map)
 			{
-				if (pair.Value is Component c) CopyFields((Component)pair.Key, c, map);
+				if (pair.Value is Component c && !(c is Transform)) CopyFields((Component)pair.Key, c, map);
 			}
 			foreach (var pair in map)
 			{

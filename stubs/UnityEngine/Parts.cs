@@ -83,6 +83,10 @@ namespace UnityEngine
 			Debug.Log("AudioSource::Play " + (clip ? clip.name : "nothing") + (loop ? " (loop)" : ""));
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop()
+		{
+			isPlaying = false;
+			Debug.Log("AudioSource::Stop " + (clip ? clip.name : "nothing"));
+		}
 	}
 }
