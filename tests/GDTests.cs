@@ -73,7 +73,7 @@ public class GDTests
 		GD.Failed();
 
 		Assert.True(GD.mDesignationState[title]);
-		Assert.Equal(1, Array.FindAll(GD.mDesignationState, s => s).Length);
+		Assert.Single(Array.FindAll(GD.mDesignationState, s => s));
 		Assert.Equal(0, GD.mContinuousSuccessCount);
 		Assert.False(GD.mContinuousSuccess);
 	}

@@ -23,6 +23,45 @@ static class World
 		Debug.output = Log.Add;
 	}
 
+	/// <summary>
+	/// A scene as the program loads it, without the persistent "Main Camera". setup runs on fresh
+	/// records before the scene starts; records it changes after GD.Load are kept.
+	/// </summary>
+	public static void Load(string level, Action setup = null)
+	{
+		Fresh();
+		setup?.Invoke();
+		Scenes.Register();
+		Application.LoadLevel(level);
+		Commands.Frame();
+		Commands.Frame();
+	}
+
+	/// <summary>The program's start: the persistent "Main Camera", then the level.</summary>
+	public static void Boot(string level)
+	{
+		Fresh();
+		Scenes.Boot(level);
+		Commands.Frame();
+		Commands.Frame();
+	}
+
+	public static T Get<T>(string name) where T : class
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static string Text(string name) { return Get<UILabel>(name).text; }
+
+	public static bool Enabled(string button) { return Get<UIImageButton>(button).enabled; }
+
+	/// <summary>Runs frames until the condition holds, ten seconds at most.</summary>
+	public static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 300 && !condition(); i++) Commands.Frame();
+		Assert.True(condition());
+	}
+
 	/// <summary>The game's static records as at a new start of the program, the stored file kept.</summary>
 	public static void Restart()
 	{
