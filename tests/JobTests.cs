@@ -22,6 +22,8 @@ public class JobTests
 		World.Restart();
 		GD.Load();
 		Assert.False(GD.mMusic || GD.mSound);
+		GameObject.Find("Station").SendMessage("msgPlayMusic", true);
+		Assert.False(World.Get<AudioSource>("Station").isPlaying);
 
 		Commands.Click("ExitBtn");
 		Assert.True(World.Get<MainPanel>("MainPanel").isOpenExitPanel);
@@ -62,8 +64,10 @@ public class JobTests
 		Assert.Equal(100, GD.mMoney);
 		Assert.True(World.Get<UIPanel>("NoMoneyPanel").enabled);
 		Assert.False(World.Enabled("BackBtn"));
+		Assert.Equal(0.5f, World.Get<UILabel>("StorePanel/Money").color.r);
 		Commands.Click("MoneyBackBtn");
 		Assert.False(World.Get<UIPanel>("NoMoneyPanel").enabled);
+		Assert.Equal(1.0f, World.Get<UILabel>("StorePanel/Money").color.r);
 		Assert.True(World.Enabled("BackBtn"));
 	}
 
@@ -71,6 +75,7 @@ public class JobTests
 	public void SelectEntersAnOwnedMachineThroughTheLoadingScreen()
 	{
 		World.Load(GD.SCN_SELECT);
+		Assert.Equal("name00", World.Get<UISprite>("MainPage/Name").spriteName);
 		Commands.Click("StartBtn");
 		Commands.Frame();
 		Assert.Equal(GD.SCN_LOADING, Application.loadedLevelName);
@@ -101,6 +106,12 @@ public class JobTests
 		World.Load(GD.SCN_SELECT);
 		Commands.Drag(700, 100);
 		Commands.Wait(1.1f);
+		Commands.Drag(100, 700);
+		Commands.Wait(1.1f);
+		Assert.Equal("bg00", World.Get<UISprite>("Background").spriteName);
+		Commands.Tap(100, 320);
+		Commands.Wait(1.1f);
+		Assert.Equal("bg01", World.Get<UISprite>("Background").spriteName);
 
 		Commands.Tap(480, 320);
 		Assert.True(World.Get<UIPanel>("NoMoneyPanel").enabled);
@@ -128,7 +139,8 @@ public class JobTests
 	[Fact]
 	public void ARoundWithAToyInTheChuteWins()
 	{
-		GameObject toy = StartRound();
+		StartRound();
+		GameObject toy = Host.sceneObjects.Where(o => o.GetComponent<Toy>() != null).Skip(1).First();
 		int kind = System.Array.IndexOf(GD.KEY_TOYTYPE, toy.GetComponent<Toy>().mToyType);
 		Commands.Hit("CrookCheck", toy.name + "/Body");
 		Commands.Wait(0.6f);
@@ -139,6 +151,8 @@ public class JobTests
 		Commands.Hit("SuccessRegion", toy.name + "/Body");
 		Assert.Equal(1, GD.mToyCount[kind]);
 		Assert.True(World.Get<Sprite>("SuccessEffect").IsPlaying());
+		Commands.Wait(0.5f);
+		Assert.NotEqual(0.0f, toy.transform.eulerAngles.y);
 		int slot = GD.mToyResultPos;
 		Assert.Equal(kind, GD.mCatchToyKindIndex[slot]);
 
@@ -164,20 +178,24 @@ public class JobTests
 		Assert.True(World.Enabled("PutMoneyBtn"));
 		Assert.Equal(0, GD.mSuccessCnt);
 		Assert.Equal(1, GD.mPlayCnt);
+
+		GD.mMoney = 0;
+		Commands.Click("PutMoneyBtn");
+		Assert.False(World.Get<GamePanel>("GamePanel").isOpenCatchPanel);
 	}
 
 	[Fact]
 	public void ResultPagesShowCaughtToysAndEarnedTitles()
 	{
-		World.Load(GD.SCN_RESULT, () => { GD.Load(); GD.mToyCount[1] = 1; GD.mDesignationState[0] = true; });
+		World.Load(GD.SCN_RESULT, () => { Application.systemLanguage = SystemLanguage.Chinese; GD.Load(); GD.mToyCount[1] = 1; GD.mDesignationState[0] = true; });
 		Assert.Equal("A001a", World.Get<UISprite>("Item1").spriteName);
 		Assert.Equal("A002", World.Get<UISprite>("Item2").spriteName);
 		Assert.False(World.Enabled("PrevBtn"));
 
 		Commands.Click("NextBtn");
 		Commands.Click("NextBtn");
-		Assert.Equal("titleFirst", World.Get<UISprite>("Item4").spriteName);
-		Assert.Equal("titleSecond_bg", World.Get<UISprite>("Item5").spriteName);
+		Assert.Equal("titleFirst_cn", World.Get<UISprite>("Item4").spriteName);
+		Assert.Equal("titleSecond_bg_cn", World.Get<UISprite>("Item5").spriteName);
 		Assert.True(World.Get<UICheckbox>("Page3").isChecked);
 		Assert.False(World.Enabled("NextBtn"));
 	}

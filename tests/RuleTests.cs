@@ -67,6 +67,41 @@ public class RuleTests
 		Assert.Equal(held, toy.rigidbody.isKinematic);
 	}
 
+	[Fact]
+	public void HooksCloseOverTimeButLiftAtOnceWhenAllThreeGrip()
+	{
+		World.Load(GD.SCN_RACE00);
+		Commands.Click("PutMoneyBtn");
+		Commands.Click("CatchBtn");
+		Commands.Wait(0.3f);
+		Commands.Hit("Catcher", "Floor");
+		Catcher catcher = World.Get<Catcher>("Catcher");
+		GameObject toy = Host.sceneObjects.First(o => o.GetComponent<Toy>() != null);
+		Commands.Hit("Crook1", toy.name + "/Body");
+		Commands.Hit("Crook2", toy.name + "/Body");
+		Assert.Equal(CATCHER_STATE.CS_CATCH, catcher.GetCatcherState());
+
+		Commands.Hit("Crook3", toy.name + "/Body");
+		Assert.Equal(CATCHER_STATE.CS_UP, catcher.GetCatcherState());
+	}
+
+	[Fact]
+	public void TheBoxGlowsBetweenRoundsAndScrollsWhileTheClawPlays()
+	{
+		World.Load(GD.SCN_RACE00);
+		Material box = World.Get<Renderer>("MainBox").material;
+		Commands.Wait(0.3f);
+		Assert.True(World.Get<Tween_Alpha>("MainBox").enabled);
+		Assert.InRange(box.color.a, 0.1f, 0.9f);
+
+		Commands.Click("PutMoneyBtn");
+		Commands.Wait(0.3f);
+		Assert.False(World.Get<Tween_Alpha>("MainBox").enabled);
+		Assert.Equal(1.0f, box.color.a);
+		Assert.Equal("boxTexture", box.mainTexture.name);
+		Assert.InRange(box.mainTextureOffset.x, 0.1f, 0.9f);
+	}
+
 	static Emitter Machine(System.Action setup = null)
 	{
 		World.Load(GD.SCN_RACE00, setup);
@@ -149,7 +184,7 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData(100, 300, CAMERA_STATE.CAMS_CENTER, 0.0f)]		// a short drag springs back
+	[InlineData(300, 100, CAMERA_STATE.CAMS_CENTER, 0.0f)]		// a short drag springs back
 	[InlineData(100, 700, CAMERA_STATE.CAMS_LEFT, 90.0f)]		// a long one turns to the next view
 	public void CameraDrag(float from, float to, CAMERA_STATE state, float angle)
 	{
