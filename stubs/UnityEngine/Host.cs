@@ -161,7 +161,7 @@ namespace UnityEngine
 		public static int frameCount;
 	}
 
-	public enum KeyCode { None, Escape, Home, Menu }
+	public enum KeyCode { Escape, Home }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -189,9 +189,9 @@ namespace UnityEngine
 		public static int height = 640;
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, WindowsPlayer, LinuxPlayer }
+	public enum RuntimePlatform { Android, WindowsEditor }
 
-	public enum SystemLanguage { Chinese, English, Korean, Unknown }
+	public enum SystemLanguage { Chinese, English, Korean }
 
 	public static class Application
 	{

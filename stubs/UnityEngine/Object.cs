@@ -38,8 +38,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		/// <summary>Destroyed at the end of the frame in which the delay runs out.</summary>
 		public static void Destroy(Object obj, float t = 0.0f)
 		{
@@ -144,8 +142,6 @@ namespace UnityEngine
 			components.Add(transform);
 			Host.objects.Add(this);
 		}
-
-		public GameObject gameObject { get { return this; } }
 
 		public bool active { get { return activeSelf; } set { activeSelf = value; } }
 
@@ -373,7 +369,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int childCount { get { return children.Count; } }
 		public int GetChildCount() { return children.Count; }
 		public Transform GetChild(int index) { return children[index]; }
 
