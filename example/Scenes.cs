@@ -164,9 +164,7 @@ public static class Scenes
 		scene.mPanelButtons = new[] { scene.mPrevPage, scene.mNextPage, back }.Concat(scene.mBuyBtn).ToArray();
 		panel.AddComponent<ColorScaler>();
 
-		scene.mNoEnoughMoney = Add<UIPanel>("NoMoneyPanel", null);
-		Label("NoMoneyText", scene.mNoEnoughMoney.gameObject, "Not enough coins");
-		scene.mMoneyBack = Button("MoneyBackBtn", scene.mNoEnoughMoney.gameObject, root, "msgNoEnoughMoneyBack");
+		scene.mNoEnoughMoney = MoneyPanel(root, out scene.mMoneyBack);
 	}
 
 	static void Select()
@@ -202,9 +200,16 @@ public static class Scenes
 		scene.mNextPage = Page("NextPage", touch, 960, scene);
 		touch.AddComponent<ColorScaler>();
 
-		scene.mNoEnoughMoney = Add<UIPanel>("NoMoneyPanel", null);
-		Label("NoMoneyText", scene.mNoEnoughMoney.gameObject, "Not enough coins");
-		scene.mMoneyBack = Button("MoneyBackBtn", scene.mNoEnoughMoney.gameObject, root, "msgNoEnoughMoneyBack");
+		scene.mNoEnoughMoney = MoneyPanel(root, out scene.mMoneyBack);
+	}
+
+	/// <summary>The not-enough-money panel of the store and the machine select, with its back button.</summary>
+	static UIPanel MoneyPanel(GameObject root, out UIImageButton back)
+	{
+		UIPanel panel = Add<UIPanel>("NoMoneyPanel", null);
+		Label("NoMoneyText", panel.gameObject, "Not enough coins");
+		back = Button("MoneyBackBtn", panel.gameObject, root, "msgNoEnoughMoneyBack");
+		return panel;
 	}
 
 	static UIPanel Page(string name, GameObject parent, float x, SceneSelect scene)

@@ -119,17 +119,6 @@ public class JobTests
 		Assert.Equal(GD.SCN_SELECT, Application.loadedLevelName);
 	}
 
-	static GameObject StartRound()
-	{
-		World.Load(GD.SCN_RACE00);
-		GD.mLiftFailRate = GD.mMoveFailRate = GD.mFallFailRate = 0;
-		Commands.Click("PutMoneyBtn");
-		Commands.Click("CatchBtn");
-		Commands.Wait(0.3f);
-		Commands.Hit("Catcher", "Floor");
-		return Host.sceneObjects.First(o => o.GetComponent<Toy>() != null);
-	}
-
 	static void UntilDropped()
 	{
 		Catcher catcher = World.Get<Catcher>("Catcher");
@@ -139,8 +128,7 @@ public class JobTests
 	[Fact]
 	public void ARoundWithAToyInTheChuteWins()
 	{
-		StartRound();
-		GameObject toy = Host.sceneObjects.Where(o => o.GetComponent<Toy>() != null).Skip(1).First();
+		GameObject toy = World.LowerClaw()[1];
 		int kind = System.Array.IndexOf(GD.KEY_TOYTYPE, toy.GetComponent<Toy>().mToyType);
 		Commands.Hit("CrookCheck", toy.name + "/Body");
 		Commands.Wait(0.6f);
@@ -167,7 +155,7 @@ public class JobTests
 	[Fact]
 	public void AnEmptyClawLosesAndTheBrokenStreakEarnsItsTitle()
 	{
-		StartRound();
+		World.LowerClaw();
 		GD.mContinuousSuccess = true;
 		GD.mContinuousSuccessCount = 2;
 		UntilDropped();

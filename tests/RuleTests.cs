@@ -33,15 +33,7 @@ public class RuleTests
 
 	static GameObject Grab(int liftFail, int moveFail, int fallFail, bool slip)
 	{
-		World.Load(GD.SCN_RACE00);
-		GD.mLiftFailRate = liftFail;
-		GD.mMoveFailRate = moveFail;
-		GD.mFallFailRate = fallFail;
-		Commands.Click("PutMoneyBtn");
-		Commands.Click("CatchBtn");
-		Commands.Wait(0.3f);
-		Commands.Hit("Catcher", "Floor");
-		GameObject toy = Host.sceneObjects.First(o => o.GetComponent<Toy>() != null);
+		GameObject toy = World.LowerClaw(liftFail, moveFail, fallFail)[0];
 		Commands.Hit("CrookCheck", toy.name + "/Body");
 		Catcher catcher = World.Get<Catcher>("Catcher");
 		World.Until(() => catcher.GetCatcherState() == CATCHER_STATE.CS_UP);
@@ -70,13 +62,8 @@ public class RuleTests
 	[Fact]
 	public void HooksCloseOverTimeButLiftAtOnceWhenAllThreeGrip()
 	{
-		World.Load(GD.SCN_RACE00);
-		Commands.Click("PutMoneyBtn");
-		Commands.Click("CatchBtn");
-		Commands.Wait(0.3f);
-		Commands.Hit("Catcher", "Floor");
+		GameObject toy = World.LowerClaw()[0];
 		Catcher catcher = World.Get<Catcher>("Catcher");
-		GameObject toy = Host.sceneObjects.First(o => o.GetComponent<Toy>() != null);
 		Commands.Hit("Crook1", toy.name + "/Body");
 		Commands.Hit("Crook2", toy.name + "/Body");
 		Assert.Equal(CATCHER_STATE.CS_CATCH, catcher.GetCatcherState());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,20 @@ static class World
 		Scenes.Boot(level);
 		Commands.Frame();
 		Commands.Frame();
+	}
+
+	/// <summary>A race round up to the claw touching the floor, with the given fail rates; returns the toys in the machine.</summary>
+	public static GameObject[] LowerClaw(int liftFail = 0, int moveFail = 0, int fallFail = 0)
+	{
+		Load(GD.SCN_RACE00);
+		GD.mLiftFailRate = liftFail;
+		GD.mMoveFailRate = moveFail;
+		GD.mFallFailRate = fallFail;
+		Commands.Click("PutMoneyBtn");
+		Commands.Click("CatchBtn");
+		Commands.Wait(0.3f);
+		Commands.Hit("Catcher", "Floor");
+		return Host.sceneObjects.Where(o => o.GetComponent<Toy>() != null).ToArray();
 	}
 
 	public static T Get<T>(string name) where T : class

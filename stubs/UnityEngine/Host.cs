@@ -57,7 +57,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			foreach (MonoBehaviour b in Running().Where(b => !b.started).ToArray())
 			{
-				if (!b.started && Runs(b))
+				if (Runs(b))
 				{
 					b.started = true;
 					Call(b, "Start");
@@ -91,7 +91,7 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it is not registered");
 				return;
 			}
-			foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.transform.root.gameObject.keep).ToArray())
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keep).ToArray())
 			{
 				DestroyNow(go);
 			}
