@@ -140,6 +140,9 @@ public static class Commands
 		if (button != null) Console.WriteLine("  button " + path + (button.enabled ? "" : " (disabled)"));
 		Toy toy = go.GetComponent<Toy>();
 		if (toy != null) Console.WriteLine("  toy " + path + " at " + go.transform.position);
+		MainCamera camera = go.GetComponent<MainCamera>();
+		if (camera != null) Console.WriteLine("  camera " + path + ": " + camera.cameraState);
+		if (go.GetComponent<Player>() != null) Console.WriteLine("  claw " + path + " at " + go.transform.position);
 		for (int i = 0; i < go.transform.GetChildCount(); i++)
 		{
 			GameObject child = go.transform.GetChild(i).gameObject;

@@ -104,9 +104,10 @@ public static class Scenes
 
 	static void Station()
 	{
+		// Built before the scene, so MainPanel starts first: Unity fixes no order among Start calls.
+		GameObject panel = Obj("MainPanel", null);
 		SceneStation scene = Scene<SceneStation>("Station");
 		GameObject root = scene.gameObject;
-		GameObject panel = Obj("MainPanel", null);
 		panel.AddComponent<UIPanel>();
 		MainPanel main = panel.AddComponent<MainPanel>();
 		scene.mMainPanel = panel.GetComponent<UIPanel>();

@@ -160,7 +160,8 @@ public class GamePanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the failure and offers the put-money button again.
+	/// Shows the failure and offers the put-money button again, unless the exit prompt or the count
+	/// panel is open.
 	/// </summary>
 	private void msgFailGame()
 	{
@@ -173,7 +174,7 @@ public class GamePanel : MonoBehaviour
 
 		isOpenCatchPanel = false;
 		isOpenMoneyPanel = true;
-		EnablePutMoney(true);
+		EnablePutMoney(!isOpenExitPanel && !isOpenCountPanel);
 		msgUpdateResults();
 	}
 }

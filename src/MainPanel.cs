@@ -41,6 +41,7 @@ public class MainPanel : MonoBehaviour
 
 	void Start()
 	{
+		GD.Load();
 		mMusicCheck.isChecked = GD.mMusic;
 		mSoundCheck.isChecked = GD.mSound;
 		mSceneObj.SendMessage("msgPlaySound", GD.mSound, SendMessageOptions.DontRequireReceiver);

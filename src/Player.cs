@@ -22,6 +22,7 @@ public class Player : BaseMotor
 
 		// Both directions of each axis, so that dir -1 moves back.
 		SetSpeedRange(-MAX_SPEED, MAX_SPEED);
+		SceneRace.Activated();
 	}
 
 	void Update()

@@ -326,6 +326,13 @@ public class SceneRace : Scene
 				panel.EnableCatch(false);
 				panel.EnablePutMoney(false);
 			}
+
+			if (GD.IsAllKindCatch())
+			{
+				GD.mMoney += GD.mAllCatchMoney;
+				GD.UpdateRecords();
+				mGamePanel.SendMessage("msgUpdateResults", true, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 

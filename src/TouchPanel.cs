@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Turns the touches that Toucher reads into messages to mTarget: a tap in the left, middle or
-/// right third of the screen gives msgLeftTouch, msgClickTouch or msgRightTouch; a drag gives
-/// msgDragTouch while moving, then msgReleaseTouch, msgEndTouch and a side touch on release.
-/// Drag lengths are the start x less the current x.
+/// right third of the screen gives msgLeftTouch, msgClickTouch or msgRightTouch with the panel's
+/// gameObject; a drag gives msgDragTouch while moving, then msgEndTouch and a side touch on
+/// release, or msgReleaseTouch when isTouchEnabled turns false during it. Drag lengths are the
+/// start x less the current x, in screen pixels.
 /// </summary>
 public class TouchPanel : MonoBehaviour
 {
@@ -13,11 +14,13 @@ public class TouchPanel : MonoBehaviour
 
 	private float mStartX = 0.0f;
 	private bool mDragging = false;
+	private float mDragLength = 0.0f;
 
 	void Update()
 	{
 		if (!isTouchEnabled)
 		{
+			if (mDragging) mTarget.SendMessage("msgReleaseTouch", mDragLength, SendMessageOptions.DontRequireReceiver);
 			mDragging = false;
 			return;
 		}
@@ -29,10 +32,11 @@ public class TouchPanel : MonoBehaviour
 		}
 		else if (Toucher.IsTouching())
 		{
-			float dragLength = mStartX - Toucher.GetPos().x;
+			float dragLength = (mStartX - Toucher.GetPos().x) * Util.SCR_X_RATE;
 			if (mDragging || dragLength != 0.0f)
 			{
 				mDragging = true;
+				mDragLength = dragLength;
 				mTarget.SendMessage("msgDragTouch", dragLength, SendMessageOptions.DontRequireReceiver);
 			}
 		}
@@ -41,31 +45,30 @@ public class TouchPanel : MonoBehaviour
 			float x = Toucher.GetPos().x;
 			if (mDragging)
 			{
-				float dragLength = mStartX - x;
+				float dragLength = (mStartX - x) * Util.SCR_X_RATE;
 				mDragging = false;
-				mTarget.SendMessage("msgReleaseTouch", dragLength, SendMessageOptions.DontRequireReceiver);
 				mTarget.SendMessage("msgEndTouch", dragLength, SendMessageOptions.DontRequireReceiver);
 
 				if (dragLength > 0.0f)
 				{
-					mTarget.SendMessage("msgLeftTouch", SendMessageOptions.DontRequireReceiver);
+					mTarget.SendMessage("msgLeftTouch", gameObject, SendMessageOptions.DontRequireReceiver);
 				}
 				else if (dragLength < 0.0f)
 				{
-					mTarget.SendMessage("msgRightTouch", SendMessageOptions.DontRequireReceiver);
+					mTarget.SendMessage("msgRightTouch", gameObject, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (x < Util.SCR_CX / 3.0f)
 			{
-				mTarget.SendMessage("msgLeftTouch", SendMessageOptions.DontRequireReceiver);
+				mTarget.SendMessage("msgLeftTouch", gameObject, SendMessageOptions.DontRequireReceiver);
 			}
 			else if (x < Util.SCR_CX * 2.0f / 3.0f)
 			{
-				mTarget.SendMessage("msgClickTouch", SendMessageOptions.DontRequireReceiver);
+				mTarget.SendMessage("msgClickTouch", gameObject, SendMessageOptions.DontRequireReceiver);
 			}
 			else
 			{
-				mTarget.SendMessage("msgRightTouch", SendMessageOptions.DontRequireReceiver);
+				mTarget.SendMessage("msgRightTouch", gameObject, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

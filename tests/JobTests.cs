@@ -129,6 +129,7 @@ public class JobTests
 	public void ARoundWithAToyInTheChuteWins()
 	{
 		GameObject toy = World.LowerClaw()[1];
+		Assert.True(World.Get<AudioSource>("Race").isPlaying);
 		int kind = System.Array.IndexOf(GD.KEY_TOYTYPE, toy.GetComponent<Toy>().mToyType);
 		Commands.Hit("CrookCheck", toy.name + "/Body");
 		Commands.Wait(0.6f);
@@ -144,12 +145,19 @@ public class JobTests
 		int slot = GD.mToyResultPos;
 		Assert.Equal(kind, GD.mCatchToyKindIndex[slot]);
 
+		// The toy completes the set: the count panel opens and pays the all-catch coins once.
+		for (int i = 0; i < 4; i++) GD.mCatchToyKindState[i] = i != slot;
 		Commands.Tap(480, 320);
 		Commands.Wait(1.2f);
 		Assert.True(GD.mCatchToyKindState[slot]);
 		Assert.Equal(GD.TOY_RESULT[kind], World.Get<UISprite>("Result" + (slot + 1)).spriteName);
-		Assert.True(World.Get<GamePanel>("GamePanel").isOpenMoneyPanel);
-		Assert.Equal(99, GD.mMoney);
+		Assert.True(World.Get<GamePanel>("GamePanel").isOpenCountPanel);
+		Assert.Equal(99 + GD.mAllCatchMoney, GD.mMoney);
+		Assert.Equal(GD.mMoney.ToString(), World.Text("GamePanel/Money"));
+		Commands.Click("CountOkBtn");
+		Commands.Wait(0.5f);
+		Assert.Equal(99 + GD.mAllCatchMoney, GD.mMoney);
+		Assert.True(World.Enabled("PutMoneyBtn"));
 	}
 
 	[Fact]
@@ -158,11 +166,15 @@ public class JobTests
 		World.LowerClaw();
 		GD.mContinuousSuccess = true;
 		GD.mContinuousSuccessCount = 2;
+		Commands.Key(KeyCode.Escape);
 		UntilDropped();
 		Commands.Wait(0.2f);
 
 		Assert.True(GD.mDesignationState[1]);
 		Assert.NotNull(GameObject.Find("GamePanel/Fail"));
+		// No coin goes in behind the exit prompt; closing it offers the button again.
+		Assert.False(World.Enabled("PutMoneyBtn"));
+		Commands.Key(KeyCode.Escape);
 		Assert.True(World.Enabled("PutMoneyBtn"));
 		Assert.Equal(0, GD.mSuccessCnt);
 		Assert.Equal(1, GD.mPlayCnt);

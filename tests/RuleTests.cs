@@ -170,17 +170,48 @@ public class RuleTests
 		Assert.Equal(0.0f, camera.transform.eulerAngles.y, 1);
 	}
 
+	/// <summary>The camera's turn about Y, from -180 to 180.</summary>
+	static float Turn(MainCamera camera)
+	{
+		float y = camera.transform.eulerAngles.y;
+		return y > 180.0f ? y - 360.0f : y;
+	}
+
 	[Theory]
-	[InlineData(300, 100, CAMERA_STATE.CAMS_CENTER, 0.0f)]		// a short drag springs back
-	[InlineData(100, 700, CAMERA_STATE.CAMS_LEFT, 90.0f)]		// a long one turns to the next view
-	public void CameraDrag(float from, float to, CAMERA_STATE state, float angle)
+	[InlineData(300, 100, -18.75f, CAMERA_STATE.CAMS_CENTER, 0.0f)]		// a short drag springs back
+	[InlineData(100, 700, 56.25f, CAMERA_STATE.CAMS_LEFT, 90.0f)]		// a long one turns to the next view
+	public void CameraDrag(float from, float to, float dragged, CAMERA_STATE state, float angle)
 	{
 		MainCamera camera = Camera();
 		Commands.Drag(from, to);
+		Commands.Frame();
+		// The drag counts once (a screen width is 90 degrees), and the animation runs from there.
+		Assert.InRange(Turn(camera) - dragged, 2.9f, 6.1f);
 		Commands.Wait(1.1f);
 
 		Assert.Equal(state, camera.cameraState);
 		Assert.Equal(angle, camera.transform.eulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void ADragCutOffByTheExitPromptKeepsItsAngle()
+	{
+		MainCamera camera = Camera();
+		Input.mouseHeld = true;
+		Input.mousePosition = new Vector3(300, 320, 0);
+		Commands.Frame();
+		Input.mousePosition = new Vector3(100, 320, 0);
+		Commands.Frame();
+		Commands.Click("ExitBtn");
+		Input.mouseHeld = false;
+		Commands.Frame();
+		Assert.Equal(-18.75f, Turn(camera), 1);
+
+		// The next turn to the right view starts from the dragged angle, not from the centre.
+		Commands.Click("NoBtn");
+		Commands.Tap(100, 320);
+		Commands.Wait(0.5f);
+		Assert.InRange(Turn(camera), -70.0f, -60.0f);
 	}
 
 	[Theory]

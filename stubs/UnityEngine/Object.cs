@@ -218,13 +218,16 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName) { SendMessage(methodName, NoValue, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, NoValue, options); }
+
+		static readonly object NoValue = new object();
 
 		/// <summary>
 		/// Calls the named method, private too, on every component of an active object. A
-		/// parameterless method ignores the value; a one-parameter one gets null when none is sent.
+		/// parameterless method ignores the value; a one-parameter one sent no value is not called
+		/// and an error is logged.
 		/// </summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
