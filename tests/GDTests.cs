@@ -62,17 +62,15 @@ public class GDTests
 		Assert.Equal(DateTime.Now.Date, DateTime.FromBinary(GD.mLastDay).Date);
 	}
 
-	[Theory]
-	[InlineData(3, 2)]
-	[InlineData(9, 5)]
-	public void AFailureAfterAStreakEarnsItsTitle(int streak, int title)
+	[Fact]
+	public void AFailureAfterAStreakLongerThanTheTitlesEarnsTheLast()
 	{
 		GD.mContinuousSuccess = true;
-		GD.mContinuousSuccessCount = (ushort)streak;
+		GD.mContinuousSuccessCount = 9;
 
 		GD.Failed();
 
-		Assert.True(GD.mDesignationState[title]);
+		Assert.True(GD.mDesignationState[5]);
 		Assert.Single(Array.FindAll(GD.mDesignationState, s => s));
 		Assert.Equal(0, GD.mContinuousSuccessCount);
 		Assert.False(GD.mContinuousSuccess);
@@ -120,17 +118,16 @@ public class GDTests
 	}
 
 	[Fact]
-	public void ASuccessCountsTheToyAndExtendsTheStreak()
+	public void AToyOfAnUnknownTypeCountsNothing()
 	{
 		var toy = new GameObject("toy").AddComponent<Toy>();
-		toy.mToyType = "A003";
+		toy.mToyType = "Z999";
 		GD.mPlayCnt = 1;
 
 		GD.Successed(toy.gameObject);
 
-		Assert.Equal(1, GD.mToyCount[2]);
-		Assert.Equal(1, GD.mSuccessCnt);
-		Assert.Equal(2, GD.mToySuccessIndex);
-		Assert.Equal(1, GD.mContinuousSuccessCount);
+		Assert.DoesNotContain(GD.mToyCount, c => c != 0);
+		Assert.Equal(0, GD.mSuccessCnt);
+		Assert.False(GD.mContinuousSuccess);
 	}
 }

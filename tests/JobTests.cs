@@ -98,6 +98,17 @@ public class JobTests
 		Assert.True(GD.mBuySceneState[1]);
 		Commands.Wait(2.2f);
 		Assert.Equal(GD.SCN_RACE01, Application.loadedLevelName);
+
+		// A second entry costs nothing.
+		Application.LoadLevel(GD.SCN_SELECT);
+		Commands.Frame();
+		Commands.Frame();
+		Commands.Click("NextBtn");
+		Commands.Wait(1.1f);
+		Commands.Click("StartBtn");
+		Assert.Equal(50, GD.mMoney);
+		Commands.Wait(2.2f);
+		Assert.Equal(GD.SCN_RACE01, Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -106,6 +117,7 @@ public class JobTests
 		World.Load(GD.SCN_SELECT);
 		Commands.Drag(700, 100);
 		Commands.Wait(1.1f);
+		Assert.Equal("bg01", World.Get<UISprite>("Background").spriteName);
 		Commands.Drag(100, 700);
 		Commands.Wait(1.1f);
 		Assert.Equal("bg00", World.Get<UISprite>("Background").spriteName);
@@ -139,6 +151,8 @@ public class JobTests
 
 		Commands.Hit("SuccessRegion", toy.name + "/Body");
 		Assert.Equal(1, GD.mToyCount[kind]);
+		Assert.Equal(1, GD.mSuccessCnt);
+		Assert.Equal(1, GD.mContinuousSuccessCount);
 		Assert.True(World.Get<Sprite>("SuccessEffect").IsPlaying());
 		Commands.Wait(0.5f);
 		Assert.NotEqual(0.0f, toy.transform.eulerAngles.y);

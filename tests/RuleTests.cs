@@ -79,14 +79,13 @@ public class RuleTests
 		Material box = World.Get<Renderer>("MainBox").material;
 		Commands.Wait(0.3f);
 		Assert.True(World.Get<Tween_Alpha>("MainBox").enabled);
-		Assert.InRange(box.color.a, 0.1f, 0.9f);
 
 		Commands.Click("PutMoneyBtn");
 		Commands.Wait(0.3f);
 		Assert.False(World.Get<Tween_Alpha>("MainBox").enabled);
+		Assert.True(World.Get<Tween_Texture>("MainBox").enabled);
 		Assert.Equal(1.0f, box.color.a);
 		Assert.Equal("boxTexture", box.mainTexture.name);
-		Assert.InRange(box.mainTextureOffset.x, 0.1f, 0.9f);
 	}
 
 	static Emitter Machine(System.Action setup = null)

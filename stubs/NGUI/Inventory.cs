@@ -18,14 +18,12 @@ public class InvGameItem
 {
 	public enum Quality { Broken, Worn, Plain, Common, Fine, Good, Superior, Rare, Epic, Heroic, Mythic, Legendary }
 
-	public readonly int itemID;
 	public readonly InvBaseItem baseItem;
 	public Quality quality = Quality.Common;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem bi)
 	{
-		itemID = id;
 		baseItem = bi;
 	}
 

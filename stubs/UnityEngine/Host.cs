@@ -163,7 +163,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape, Home }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Moved, Ended, Canceled }
 
 	public struct Touch
 	{

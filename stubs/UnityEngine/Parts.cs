@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics, rendering and sound parts. They hold state only: there
-// is no simulation, no drawing and no sound. The host delivers contacts by calling
-// OnCollisionEnter / OnTriggerEnter / OnTriggerExit on the objects that touch.
+// is no simulation, no drawing and no sound. Contacts come from the example's hit command, which
+// sends OnCollisionEnter and OnTriggerEnter to the object that is touched.
 using System;
 
 namespace UnityEngine
