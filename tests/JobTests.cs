@@ -90,25 +90,22 @@ public class JobTests
 	{
 		World.Load(GD.SCN_SELECT, () => { GD.Load(); GD.mMoney = 250; });
 		Assert.Equal("200", World.Text("NextPage/Price"));
-		Commands.Click("NextBtn");
-		Commands.Wait(1.1f);
 
-		Commands.Click("StartBtn");
-		Assert.Equal(50, GD.mMoney);
-		Assert.True(GD.mBuySceneState[1]);
-		Commands.Wait(2.2f);
-		Assert.Equal(GD.SCN_RACE01, Application.loadedLevelName);
+		// The first entry buys the machine; the second costs nothing.
+		for (int entry = 0; entry < 2; entry++)
+		{
+			Commands.Click("NextBtn");
+			Commands.Wait(1.1f);
+			Commands.Click("StartBtn");
+			Assert.Equal(50, GD.mMoney);
+			Assert.True(GD.mBuySceneState[1]);
+			Commands.Wait(2.2f);
+			Assert.Equal(GD.SCN_RACE01, Application.loadedLevelName);
 
-		// A second entry costs nothing.
-		Application.LoadLevel(GD.SCN_SELECT);
-		Commands.Frame();
-		Commands.Frame();
-		Commands.Click("NextBtn");
-		Commands.Wait(1.1f);
-		Commands.Click("StartBtn");
-		Assert.Equal(50, GD.mMoney);
-		Commands.Wait(2.2f);
-		Assert.Equal(GD.SCN_RACE01, Application.loadedLevelName);
+			Application.LoadLevel(GD.SCN_SELECT);
+			Commands.Frame();
+			Commands.Frame();
+		}
 	}
 
 	[Fact]
