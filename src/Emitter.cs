@@ -102,12 +102,13 @@ public class Emitter : MonoBehaviour {
 					
 						BoxCollider box = (BoxCollider)pool_box[randomIndex];
 
-						// Offsets use the full size, not half: x and z fall in [-size, size] and y
-						// in [0, size] from the center. With size.x 2, x ranges over [-2, 2].
+						// Offsets use half the size, so the point stays in the box: x and z fall in
+						// [-size/2, size/2] and y in [0, size/2] from the center. With size.x 2, x
+						// ranges over [-1, 1].
 						Vector3 pos = new Vector3(
-							box.size.x * Random.Range( -1.0f, 1.0f ),
-							box.size.y * Random.Range( 0.0f, 1.0f ),
-							box.size.z * Random.Range( -1.0f, 1.0f ));
+							box.size.x * Random.Range( -0.5f, 0.5f ),
+							box.size.y * Random.Range( 0.0f, 0.5f ),
+							box.size.z * Random.Range( -0.5f, 0.5f ));
 					
 						pos = box.center + pos;
 						// The point is in the box's local space. TransformPoint applies its
@@ -141,9 +142,9 @@ public class Emitter : MonoBehaviour {
 						BoxCollider box = (BoxCollider)pool_box[randomIndex];
 
 						Vector3 pos = new Vector3(
-							box.size.x * Random.Range( -1.0f, 1.0f ),
-							box.size.y * Random.Range( 0.0f, 1.0f ),
-							box.size.z * Random.Range( -1.0f, 1.0f ));
+							box.size.x * Random.Range( -0.5f, 0.5f ),
+							box.size.y * Random.Range( 0.0f, 0.5f ),
+							box.size.z * Random.Range( -0.5f, 0.5f ));
 					
 						pos = box.center + pos;
 						pos = box.transform.TransformPoint( pos );

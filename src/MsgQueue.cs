@@ -44,8 +44,8 @@ public class MsgQueue
 		for(int i=0; i<queue.Count; ++i){
 			MsgElement msg	= queue[i] as MsgElement;
 			if(Time.time - msg.startTm > msg.delayTm){
-				msg.dst.SendMessage(msg.msg, msg.param);
 				queue.RemoveAt(i);
+				msg.dst.SendMessage(msg.msg, msg.param);
 				return;
 			}
 		}

@@ -111,7 +111,8 @@ public class SceneStore : Scene
 		{
 			itemIndex = start + i;
 			
-			// On the last page, slots past the end of mItemImages have their image hidden.
+			// On the last page, slots past the end of mItemImages have their image, price and buy
+			// button hidden.
 			if (itemIndex < mItemImages.Length)
 			{
 				// show image
@@ -126,6 +127,8 @@ public class SceneStore : Scene
 				NGUITools.SetActive(mBuyBtn[i].gameObject, !GD.mBuyToyItemState[itemIndex]);
 			} else {
 				mItems[i].enabled = false;
+				mPrices[i].text = "";
+				NGUITools.SetActive(mBuyBtn[i].gameObject, false);
 			}
 		}
 		mMoneyLabel.text = GD.mMoney.ToString();

@@ -32,7 +32,7 @@ class Util
 
 	public static bool FloatEqual(float a, float b)
 	{
-		return Mathf.Abs(a - b) < float.Epsilon;
+		return Mathf.Abs(a - b) < 0.0001f;
 	}
 
 	public static float ClampAngle(float angle, float min, float max)

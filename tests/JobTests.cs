@@ -69,6 +69,12 @@ public class JobTests
 		Assert.False(World.Get<UIPanel>("NoMoneyPanel").enabled);
 		Assert.Equal(1.0f, World.Get<UILabel>("StorePanel/Money").color.r);
 		Assert.True(World.Enabled("BackBtn"));
+
+		World.Get<SceneStore>("Store").mItemImages = GD.mBuyToyItemName.Take(5).ToArray();
+		Commands.Click("NextBtn");
+		Assert.Equal("A013", World.Get<UISprite>("Item2").spriteName);
+		Assert.Null(GameObject.Find("BuyBtn3"));
+		Assert.Equal("", World.Text("Price3"));
 	}
 
 	[Fact]

@@ -102,7 +102,7 @@ public class RuleTests
 	[Fact]
 	public void EmitterPlacesOneToyOfEachTargetKindThenFillsWithThem()
 	{
-		Machine();
+		Emitter emitter = Machine();
 		string[] kinds = GD.mCatchToyKindIndex.Select(i => GD.KEY_TOYTYPE[i]).ToArray();
 
 		Assert.Equal(4, kinds.Distinct().Count());
@@ -110,6 +110,16 @@ public class RuleTests
 		Assert.Equal(kinds, ToyTypes().Take(4));
 		Assert.All(ToyTypes(), t => Assert.Contains(t, kinds));
 		Assert.DoesNotContain(GD.mBuyToyItemName, kinds.Contains);
+		BoxCollider[] boxes = emitter.mRegion.GetComponentsInChildren<BoxCollider>();
+		foreach (Toy toy in Host.sceneObjects.Select(o => o.GetComponent<Toy>()).Where(t => t != null))
+		{
+			Assert.Contains(boxes, b => Inside(toy.transform.position - b.transform.position - b.center, b.size));
+		}
+	}
+
+	static bool Inside(Vector3 offset, Vector3 size)
+	{
+		return Mathf.Abs(offset.x) <= size.x / 2 && Mathf.Abs(offset.y) <= size.y / 2 && Mathf.Abs(offset.z) <= size.z / 2;
 	}
 
 	[Fact]
