@@ -96,7 +96,7 @@ public class RuleTests
 
 	static string[] ToyTypes()
 	{
-		return Host.sceneObjects.Select(o => o.GetComponent<Toy>()).Where(t => t != null).Select(t => t.mToyType).ToArray();
+		return World.Toys().Select(o => o.GetComponent<Toy>().mToyType).ToArray();
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class RuleTests
 		Assert.All(ToyTypes(), t => Assert.Contains(t, kinds));
 		Assert.DoesNotContain(GD.mBuyToyItemName, kinds.Contains);
 		BoxCollider[] boxes = emitter.mRegion.GetComponentsInChildren<BoxCollider>();
-		foreach (Toy toy in Host.sceneObjects.Select(o => o.GetComponent<Toy>()).Where(t => t != null))
+		foreach (GameObject toy in World.Toys())
 		{
 			Assert.Contains(boxes, b => Inside(toy.transform.position - b.transform.position - b.center, b.size));
 		}

@@ -58,8 +58,10 @@ static class World
 		Commands.Click("CatchBtn");
 		Commands.Wait(0.3f);
 		Commands.Hit("Catcher", "Floor");
-		return Host.sceneObjects.Where(o => o.GetComponent<Toy>() != null).ToArray();
+		return Toys();
 	}
+
+	public static GameObject[] Toys() { return Host.sceneObjects.Where(o => o.GetComponent<Toy>() != null).ToArray(); }
 
 	public static T Get<T>(string name) where T : class
 	{
