@@ -249,17 +249,17 @@ public class Catcher : BaseMotor {
 
     bool IsPlayingCrookAni()
     {
-        if (mCrook1 != null && mCrook1.isPalying())
+        if (mCrook1 != null && mCrook1.isPlaying())
         {
             return true;
         }
 
-        if (mCrook2 != null && mCrook2.isPalying())
+        if (mCrook2 != null && mCrook2.isPlaying())
         {
             return true;
         }
 
-        if (mCrook3 != null && mCrook3.isPalying())
+        if (mCrook3 != null && mCrook3.isPlaying())
         {
             return true;
         }

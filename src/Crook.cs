@@ -54,7 +54,7 @@ public class Crook : MonoBehaviour
 		}
 	}
 
-	public bool isPalying()
+	public bool isPlaying()
 	{
 		return mDir != 0.0f;
 	}
