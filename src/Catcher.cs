@@ -57,8 +57,8 @@ public class Catcher : BaseMotor {
 
 		// The driver factor scales MAX_SPEED. Input(-1) lowers the chain, Input(1) raises it, and
 		// Input(0) stops it.
-		float zspeed = mUDDriver.GetFactor() * MAX_SPEED;
-		mRopeChain.transform.Translate (Vector3.up * zspeed * Time.deltaTime);
+		float speed = mUDDriver.GetFactor() * MAX_SPEED;
+		mRopeChain.transform.Translate (Vector3.up * speed * Time.deltaTime);
     }
 
     void UpdateCatch()
@@ -86,9 +86,9 @@ public class Catcher : BaseMotor {
 
         if (mCrookCheck != null)
         {
-            bool bLift = GD.IsLiftFail();
+            bool bFail = GD.IsLiftFail();
 
-            if (!bLift)
+            if (!bFail)
             {
                 Lift();
             }
@@ -203,10 +203,9 @@ public class Catcher : BaseMotor {
         if (mCatchObj != null)
         {
             // self and children setting
-            var tform = mCatchObj.transform.parent;
             // The checked object is a child part, so its parent is taken as the whole toy. The
             // toy's own rigidbody is frozen and the first collider found in it is disabled.
-            mCatchObj = tform.gameObject;
+            mCatchObj = mCatchObj.transform.parent.gameObject;
 
             // A kinematic toy without gravity follows the claw as a child transform instead of
             // being moved by physics.
