@@ -116,11 +116,10 @@ public class Emitter : MonoBehaviour {
 						pos = box.transform.TransformPoint( pos );
 					
 						GameObject obj = null; 
-						int index = i;
-						if( mRealObjectKind[ index ] != null )
+						if( mRealObjectKind[ i ] != null )
 						{
 							obj = (GameObject)Instantiate( 
-								(GameObject)mRealObjectKind[ index ], 
+								(GameObject)mRealObjectKind[ i ], 
 								pos, Quaternion.identity );	
 						}
 						// A null kind still adds a null entry. The force loop and Remove both skip
@@ -220,7 +219,7 @@ public class Emitter : MonoBehaviour {
 			GD.ResetCatchToyKind();
 		}
 		
-		ArrayList test_first_list = new ArrayList();
+		ArrayList used_index_list = new ArrayList();
 		int i,j,ii;
 		int selectedIndex;
 		bool selected = false;
@@ -260,7 +259,7 @@ public class Emitter : MonoBehaviour {
 						if (toy.mToyType == GD.KEY_TOYTYPE[GD.mCatchToyKindIndex[i]]){
 							
 							selectedIndex = j;
-							test_first_list.Add(selectedIndex);
+							used_index_list.Add(selectedIndex);
 							break;
 							
 						}
@@ -305,9 +304,9 @@ public class Emitter : MonoBehaviour {
 					if(selectedIndex < UsableList.Count){
 						
 						selected = false;
-						for(j=0;j < test_first_list.Count;j++)
+						for(j=0;j < used_index_list.Count;j++)
 						{
-							if( ((int)test_first_list[j]) == selectedIndex )
+							if( ((int)used_index_list[j]) == selectedIndex )
 							{
 								selected = true;
 								break;
@@ -336,7 +335,7 @@ public class Emitter : MonoBehaviour {
 							
 							}
 							
-							test_first_list.Add(selectedIndex);
+							used_index_list.Add(selectedIndex);
 							break;
 							
 						}
