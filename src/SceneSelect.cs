@@ -131,44 +131,44 @@ public class SceneSelect : Scene
 		// centre one slides to the next slot. At the first page both spring back instead. In every
 		// case exactly one of the two tweens calls msgUpdatePage, so the refresh and the button
 		// re-enable run once.
-		TweenPosition mTweenPos = mPrevPage.GetComponent<TweenPosition>();
-		mTweenPos.from = mPrevPage.transform.localPosition;
+		TweenPosition tweenPos = mPrevPage.GetComponent<TweenPosition>();
+		tweenPos.from = mPrevPage.transform.localPosition;
 		
 		if (mPageIndex > 0)
 		{
-			mTweenPos.to = mMainPos;
-			mTweenPos.callWhenFinished = "msgUpdatePage";
-			mTweenPos.eventReceiver = gameObject;
+			tweenPos.to = mMainPos;
+			tweenPos.callWhenFinished = "msgUpdatePage";
+			tweenPos.eventReceiver = gameObject;
 		} else {
-			mTweenPos.callWhenFinished = string.Empty;
-			mTweenPos.eventReceiver = null;
-			mTweenPos.to = mPrevPos;
+			tweenPos.callWhenFinished = string.Empty;
+			tweenPos.eventReceiver = null;
+			tweenPos.to = mPrevPos;
 		}
 		
 		// Duration is proportional to the distance still to cover. Example: with mScrollTIme 1.0
 		// and a panel already dragged halfway, the tween lasts 0.5 s.
-		float duration = mScrollTIme * Vector3.Distance(mTweenPos.to, mTweenPos.from) / Vector3.Distance(mMainPos, mPrevPos);
-		mTweenPos.duration = duration;
-		mTweenPos.Reset();
-		mTweenPos.Play(true);
+		float duration = mScrollTIme * Vector3.Distance(tweenPos.to, tweenPos.from) / Vector3.Distance(mMainPos, mPrevPos);
+		tweenPos.duration = duration;
+		tweenPos.Reset();
+		tweenPos.Play(true);
 		
-		mTweenPos = mMainPage.GetComponent<TweenPosition>();
-		mTweenPos.from = mMainPage.transform.localPosition;
+		tweenPos = mMainPage.GetComponent<TweenPosition>();
+		tweenPos.from = mMainPage.transform.localPosition;
 		
 		if (mPageIndex > 0)
 		{
-			mTweenPos.callWhenFinished = string.Empty;
-			mTweenPos.eventReceiver = null;
-			mTweenPos.to = mNextPos;
+			tweenPos.callWhenFinished = string.Empty;
+			tweenPos.eventReceiver = null;
+			tweenPos.to = mNextPos;
 		} else {
-			mTweenPos.to = mMainPos;
-			mTweenPos.callWhenFinished = "msgUpdatePage";
-			mTweenPos.eventReceiver = gameObject;
+			tweenPos.to = mMainPos;
+			tweenPos.callWhenFinished = "msgUpdatePage";
+			tweenPos.eventReceiver = gameObject;
 		}
 		
-		mTweenPos.duration = duration;
-		mTweenPos.Reset();
-		mTweenPos.Play(true);
+		tweenPos.duration = duration;
+		tweenPos.Reset();
+		tweenPos.Play(true);
 		
 		// Swap references only after both tweens are set up, since they read the old roles. The
 		// unmoved old next panel becomes prev and is snapped into place by msgUpdatePage.
@@ -194,43 +194,43 @@ public class SceneSelect : Scene
 		
 		// Mirror of msgPrevPage. At the last page both panels spring back, and only the centre
 		// tween calls msgUpdatePage.
-		TweenPosition mTweenPos = mNextPage.GetComponent<TweenPosition>();
-		mTweenPos.callWhenFinished = "msgUpdatePage";
-		mTweenPos.from = mNextPage.transform.localPosition;
+		TweenPosition tweenPos = mNextPage.GetComponent<TweenPosition>();
+		tweenPos.callWhenFinished = "msgUpdatePage";
+		tweenPos.from = mNextPage.transform.localPosition;
 		
 		if (mPageIndex < (mScnImgNames.Length - 1))
 		{
-			mTweenPos.to = mMainPos;
-			mTweenPos.eventReceiver = gameObject;
-			mTweenPos.callWhenFinished = "msgUpdatePage";
+			tweenPos.to = mMainPos;
+			tweenPos.eventReceiver = gameObject;
+			tweenPos.callWhenFinished = "msgUpdatePage";
 		} else {
-			mTweenPos.to = mNextPos;
-			mTweenPos.callWhenFinished = string.Empty;
-			mTweenPos.eventReceiver = null;
+			tweenPos.to = mNextPos;
+			tweenPos.callWhenFinished = string.Empty;
+			tweenPos.eventReceiver = null;
 		}
 		
-		float duration = mScrollTIme * Vector3.Distance(mTweenPos.to, mTweenPos.from) / Vector3.Distance(mMainPos, mNextPos);
-		mTweenPos.duration = duration;
-		mTweenPos.Reset();
-		mTweenPos.Play(true);
+		float duration = mScrollTIme * Vector3.Distance(tweenPos.to, tweenPos.from) / Vector3.Distance(mMainPos, mNextPos);
+		tweenPos.duration = duration;
+		tweenPos.Reset();
+		tweenPos.Play(true);
 		
-		mTweenPos = mMainPage.GetComponent<TweenPosition>();
-		mTweenPos.from = mMainPage.transform.localPosition;
+		tweenPos = mMainPage.GetComponent<TweenPosition>();
+		tweenPos.from = mMainPage.transform.localPosition;
 		
 		if (mPageIndex < (mScnImgNames.Length - 1))
 		{
-			mTweenPos.to = mPrevPos;
-			mTweenPos.callWhenFinished = string.Empty;
-			mTweenPos.eventReceiver = null;
+			tweenPos.to = mPrevPos;
+			tweenPos.callWhenFinished = string.Empty;
+			tweenPos.eventReceiver = null;
 		} else {
-			mTweenPos.to = mMainPos;
-			mTweenPos.eventReceiver = gameObject;
-			mTweenPos.callWhenFinished = "msgUpdatePage";
+			tweenPos.to = mMainPos;
+			tweenPos.eventReceiver = gameObject;
+			tweenPos.callWhenFinished = "msgUpdatePage";
 		}
 		
-		mTweenPos.duration = duration;
-		mTweenPos.Reset();
-		mTweenPos.Play(true);
+		tweenPos.duration = duration;
+		tweenPos.Reset();
+		tweenPos.Play(true);
 		
 		if (mPageIndex < (mScnImgNames.Length - 1))
 		{
