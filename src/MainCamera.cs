@@ -185,10 +185,8 @@ public class MainCamera : MonoBehaviour {
 		
 		percent = Mathf.Clamp( percent, -1.0f, 1.0f );
 		
-		float angle = mAngle - 90.0f * percent;
-		
 		// Keeps the dragged angle without animating, so later playback starts from here.
-		mAngle = angle;
+		mAngle -= 90.0f * percent;
 	}
 	
 	void msgMoveEnd( float drag_length ){
@@ -213,8 +211,7 @@ public class MainCamera : MonoBehaviour {
 		
 		percent = Mathf.Clamp( percent, -1.0f, 1.0f );
 		
-		float angle = mAngle - 90.0f * percent;
-		mAngle = angle;
+		mAngle -= 90.0f * percent;
 	
 		// A drag of at least half the width completes the swing to the next view. A shorter drag
 		// animates back to the starting view, continuing from the dragged mAngle.

@@ -25,7 +25,7 @@ public class Sprite : MonoBehaviour {
 		
 		// mFramePerSec must be above 0; 12 gives 0.083 s per frame. At 0 the interval is infinite
 		// and only the first frame shows.
-		mUpdateTime = 1.0f / (float)mFramePerSec;
+		mUpdateTime = 1.0f / mFramePerSec;
 		
 		StopAnimation();
 	}
